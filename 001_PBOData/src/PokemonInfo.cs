@@ -673,8 +673,8 @@ namespace PBO.Data
 		/// </summary>
 		public Item ItemRestriction
 		{
-			// Only species 487 in forme 1 has a required item; every other species returns 无.
-			get { return Number == 487 && Forme == 1 ? Item.事实巧克力 : Item.无; }
+			// Only species 487 in forme 1 has a required item; every other species returns None.
+			get { return Number == 487 && Forme == 1 ? Item.GriseousOrb : Item.None; }
 		}
 
 		/// <summary>

@@ -41,9 +41,8 @@ namespace PBO.Data.Util
 		        var pm = team.Pokemons[i];
 		        if (pm == null || pm.Identity == 0 || !ValidatePokemonInfo(pm))
 		        {
-		            // This only rebinds the local variable, so the slot in team.Pokemons keeps its
-		            // old reference.
-		            pm = PokemonCustomInfo.EmptyPokemon;
+		            // The slot itself is emptied, so Sort moves it to the end.
+		            team.Pokemons[i] = PokemonCustomInfo.EmptyPokemon;
 		        }
 		        else if (pm.Moves.All(m => m == 0) || !ValidateMoves(pm.Identity, pm.Ability,
 		            pm.Moves.Where(m => m > 0).ToArray()))
@@ -106,7 +105,8 @@ namespace PBO.Data.Util
 
 		public static string[] ValidateMoves2(int pid, Trait ability, params int[] moves)
 		{
-			return null;
+			var pm = GameService.GetPokemon(pid);
+			return GetErrorMoves(moves, pm);
 		}
 
 		/// <summary>
@@ -154,7 +154,7 @@ namespace PBO.Data.Util
 		{
 			// nm holds the moves this species can get only by breeding. Three or more need one
 			// father that carries them all. Pairwise checks follow for every combination.
-			var nm = SQLiteHelper.MoveLearnData.GetInheritMoves(pm.Id, moves).Select(m => m.Id).ToArray();
+			var nm = SQLiteHelper.MoveLearnData.GetInheritMoves(pm.Id, moves).Select(m => m.MoveId).ToArray();
 			if (nm.Length > 2)
 			{
 				if (!CanInheritMoves(pm, exceptList, nm))
@@ -188,7 +188,7 @@ namespace PBO.Data.Util
 		/// </summary>
 		public static string[] GetErrorMoves(int[] moves, PokemonData pm, List<EggGroup> exceptList = null)
 		{
-			var nm = SQLiteHelper.MoveLearnData.GetInheritMoves(pm.Id, moves).Select(m => m.Id).ToArray();
+			var nm = SQLiteHelper.MoveLearnData.GetInheritMoves(pm.Id, moves).Select(m => m.MoveId).ToArray();
 			if (nm.Length > 2)
 			{
 				if (!CanInheritMoves(pm, exceptList, nm))

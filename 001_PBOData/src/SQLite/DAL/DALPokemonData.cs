@@ -106,11 +106,11 @@ namespace PBO.Data.SQLite.DAL
             model.GenderRestriction = (PokemonGenderRestriction)dr["GenderRestriction"].ToString().ToInt(0);
             model.Weight = dr["Weight"].ToString().ToDouble(0);
             model.BaseStats[StatType.Hp] = dr["HpBase"].ToString().ToInt(0);
-            model.BaseStats[StatType.Attack] = dr["AtkBase"].ToString().ToInt(0);
-            model.BaseStats[StatType.Defense] = dr["DefBase"].ToString().ToInt(0);
+            model.BaseStats[StatType.Atk] = dr["AtkBase"].ToString().ToInt(0);
+            model.BaseStats[StatType.Def] = dr["DefBase"].ToString().ToInt(0);
             model.BaseStats[StatType.Speed] = dr["SpeedBase"].ToString().ToInt(0);
-            model.BaseStats[StatType.SpecialAttack] = dr["SpAtkBase"].ToString().ToInt(0);
-            model.BaseStats[StatType.SpecialDefense] = dr["SpDefBase"].ToString().ToInt(0);
+            model.BaseStats[StatType.SpAtk] = dr["SpAtkBase"].ToString().ToInt(0);
+            model.BaseStats[StatType.SpDef] = dr["SpDefBase"].ToString().ToInt(0);
             model.Type1 = (BattleType)dr["Type1"].ToString().ToInt(0);
             model.Type2 = (BattleType)dr["Type2"].ToString().ToInt(0);
             model.BeforeEvolution = dr["BeforeEvolution"].ToString().ToInt(0);

@@ -57,10 +57,10 @@ namespace PBO.Data.SQLite.DAL
             customData.Iv.SetAll(31);
 
             customData.Ev[StatType.Hp] = StringHelper.ToInt(dr["hp"].ToString(), 0);
-            customData.Ev[StatType.Attack] = StringHelper.ToInt(dr["atk"].ToString(), 0);
-            customData.Ev[StatType.Defense] = StringHelper.ToInt(dr["def"].ToString(), 0);
-            customData.Ev[StatType.SpecialAttack] = StringHelper.ToInt(dr["spa"].ToString(), 0);
-            customData.Ev[StatType.SpecialDefense] = StringHelper.ToInt(dr["spd"].ToString(), 0);
+            customData.Ev[StatType.Atk] = StringHelper.ToInt(dr["atk"].ToString(), 0);
+            customData.Ev[StatType.Def] = StringHelper.ToInt(dr["def"].ToString(), 0);
+            customData.Ev[StatType.SpAtk] = StringHelper.ToInt(dr["spa"].ToString(), 0);
+            customData.Ev[StatType.SpDef] = StringHelper.ToInt(dr["spd"].ToString(), 0);
             customData.Ev[StatType.Speed] = StringHelper.ToInt(dr["spe"].ToString(), 0);
 
             for (int i = 0; i < 4; i++)
