@@ -44,11 +44,11 @@ namespace PBO.Game.BattleClass
             if (pm.GetItem() == Item.LightBall
                 && pm.Data.Number == 25)
                 ret *= 2;
-            if (pm.GetItem() == Item.Thickclub
+            if (pm.GetItem() == Item.ThickClub
                 && (pm.Data.Number == 105
                 || pm.Data.Number == 104))
                 ret *= 2;
-            if (pm.GetItem() == Item.Choiceband)
+            if (pm.GetItem() == Item.ChoiceBand)
                 ret = Convert.ToInt32(Math.Truncate(ret * 1.5));
             return ret;
         }
