@@ -1,5 +1,6 @@
 using System.Data;
 using System.Linq;
+using Mono.Data.Sqlite;
 using PBO.Data.Domain;
 using PBO.Data.Util;
 
@@ -39,7 +40,7 @@ namespace PBO.Data.SQLite.DAL
 
         public Ability GetModel(int id)
         {
-            return GetModel("id=" + id).FirstOrDefault();
+            return GetModel("id=@id", new SqliteParameter("@id", id)).FirstOrDefault();
         }
     }
 }

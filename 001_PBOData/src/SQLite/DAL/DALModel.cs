@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Mono.Data.Sqlite;
 
 namespace PBO.Data.SQLite.DAL
 {
@@ -9,10 +10,10 @@ namespace PBO.Data.SQLite.DAL
     /// </summary>
     public abstract class DALModel<T> where T : class
     {
-        public List<T> GetModel(string where)
+        public List<T> GetModel(string where, params SqliteParameter[] parameters)
         {
             var sql = "select " + GetSqlFields() + " from " + GetTableName() + " where " + where;
-            return ExecuteDataTable(sql).Rows.Cast<DataRow>().Select(DataRowToModel).ToList();
+            return ExecuteDataTable(sql, parameters).Rows.Cast<DataRow>().Select(DataRowToModel).ToList();
         }
 
         /// <summary>
@@ -24,9 +25,9 @@ namespace PBO.Data.SQLite.DAL
             return data.Rows.Count > 0 ? DataRowToModel(data.Rows[0]) : null;
         }
 
-        protected DataTable ExecuteDataTable(string sql)
+        protected DataTable ExecuteDataTable(string sql, params SqliteParameter[] parameters)
         {
-            return DbHelperSQLite.ExecuteDataTable(sql);
+            return DbHelperSQLite.ExecuteDataTable(sql, parameters);
         }
 
         protected abstract string GetTableName();
