@@ -97,7 +97,7 @@ namespace PBO.Tests
                 "insert into pbo_pm(PmId,Number,Name,EggGroup1,EggGroup2,GenderRestriction) values" +
                 "(4,4,'Charmander',3,4,0),(5,29,'NidoranF',3,0,2),(6,7,'Squirtle',3,5,0)",
                 "insert into pbo_pm_learn(pid,moveid,LearnType,WithoutTraitId) values" +
-                "(1,7,0,0),(1,85,0,9),(4,7,0,0),(4,85,0,0),(5,7,0,0),(5,85,0,0),(6,7,0,0)",
+                "(1,7,0,0),(1,85,0,9),(4,7,0,0),(4,85,0,0),(5,7,0,0),(5,85,0,0),(6,7,0,0),(6,7,2,0)",
                 "insert into pbo_type values(10,'Fire'),(11,'Water')",
                 "insert into pbo_hiddenpower values(10,31,30,31,30,30,31),(11,31,31,30,30,30,31)");
             var learn = SQLiteHelper.MoveLearnData;

@@ -69,6 +69,9 @@ namespace PBO.Tests
             Assert.False(StringHelper.ValidatePmName("ElevenChars"));
             Assert.Equal("a{0}b{1}", StringHelper.BW_MSG_REPLACE("a{x}b{y}"));
             Assert.Equal("plain", StringHelper.BW_MSG_REPLACE("plain"));
+            Assert.Equal(7, "x".ToInt(7));
+            Assert.Equal(7L, "x".ToLong(7));
+            Assert.Equal(0.5, "x".ToDouble(0.5));
         }
     }
 }

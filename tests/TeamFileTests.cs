@@ -90,6 +90,7 @@ namespace PBO.Tests
             var team = SampleTeam();
             var path = TempFile(".tp");
             POHelper.WriteFile(path, team);
+            Assert.ThrowsAny<IOException>(() => POHelper.WriteFile(Path.Combine(path + ".missing", "team.tp"), team));
             Assert.True(team.Equals(POHelper.ReadFile(path)));
             var fromFile = TeamData.FromFile(path);
             Assert.Equal(new[] { 0, 1, 0, 2, 0, 0 }, fromFile.Pokemons.Select(p => p.Identity));

@@ -84,7 +84,7 @@ namespace PBO.Tests
                 "insert into pbo_move(MoveId,Name) values(33,'Tackle'),(45,'Growl'),(52,'Ember')");
             var mother = GameService.GetPokemon(10);
             Assert.False(PokemonValidator.CheckMoves(new[] { 33, 45, 52 }, mother));
-            Assert.Equal(new[] { "Tackle", "Growl" }, PokemonValidator.GetErrorMoves(new[] { 33, 45, 52 }, mother));
+            Assert.Equal(new[] { "Tackle", "Growl", "Ember" }, PokemonValidator.GetErrorMoves(new[] { 33, 45, 52 }, mother));
         }
     }
 }

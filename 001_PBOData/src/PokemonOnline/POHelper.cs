@@ -70,7 +70,7 @@ namespace PBO.Data.PokemonOnline
         /// <param name="team">PO队伍</param>
         public static void WriteFile(string path, Team team)
         {
-            // Failures are swallowed, so a caller cannot tell whether the file was written.
+            // Failures reach the caller, so a file that was not written is not taken as saved.
             // FileMode.Create truncates an existing file before serializing.
             try
             {
@@ -83,6 +83,7 @@ namespace PBO.Data.PokemonOnline
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>

@@ -193,7 +193,7 @@ namespace PBO.Data.Util
 			{
 				if (!CanInheritMoves(pm, exceptList, nm))
 				{
-					var strs = nm.Take(nm.Length - 1).Select(i => GameService.GetMove(i).Name);
+					var strs = nm.Select(i => GameService.GetMove(i).Name);
 					return strs.ToArray();
 				}
 			}

@@ -37,23 +37,20 @@ namespace PBO.Data.Util
 		public static int ToInt(this string s, int def = 0)
 		{
 			int value = def;
-			// TryParse writes 0 when it fails, so def is never returned.
-			int.TryParse(s, out value);
-			return value;
+			// TryParse writes 0 when it fails, so def is returned then.
+			return int.TryParse(s, out value) ? value : def;
 		}
 
 		public static long ToLong(this string s, long def = 0)
 		{
 			long value = def;
-			long.TryParse(s, out value);
-			return value;
+			return long.TryParse(s, out value) ? value : def;
 		}
 
 		public static double ToDouble(this string s, double def = 0)
 		{
 			double value = def;
-			double.TryParse(s, out value);
-			return value;
+			return double.TryParse(s, out value) ? value : def;
 		}
 		#endregion
 	}

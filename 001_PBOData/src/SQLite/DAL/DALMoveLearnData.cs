@@ -112,7 +112,7 @@ namespace PBO.Data.SQLite.DAL
 
             sb.Append(
             "select id from " +
-            "(select l.pid id,count(*) count " +
+            "(select l.pid id,count(distinct l.moveid) count " +
             "from pbo_pm_learn l " +
             "left join pbo_pm p " +
             "on p.pmid=l.pid " +
@@ -141,9 +141,9 @@ namespace PBO.Data.SQLite.DAL
                 sb.AppendFormat("and ({0}) ", FindMoveMerger(moves));
             }
 
-            // A species is kept only when its matched row count equals the number of moves, so it
-            // must learn every move. With a null moves array, moves.Length throws at the Distinct
-            // call above.
+            // A species is kept only when its count of distinct matched moves equals the number of
+            // moves, so it must learn every move. With a null moves array, moves.Length throws at
+            // the Distinct call above.
             sb.Append("group by l.pid) t where t.count=" + moves.Length);
 
             var sql = sb.ToString();
