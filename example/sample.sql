@@ -1,4 +1,4 @@
--- Sample rows for the README example: load after 001_PBOData/schema.sql.
+-- Sample rows for the README example: load after PBO.Data/schema.sql.
 INSERT INTO pbo_type VALUES (3,'Flying'),(5,'Ground'),(10,'Fire'),(13,'Electric');
 INSERT INTO pbo_stats VALUES (0,'HP'),(1,'Attack'),(2,'Defense'),(3,'Speed'),(4,'Sp. Atk'),(5,'Sp. Def');
 INSERT INTO pbo_ability VALUES (9,'Static','May paralyze on contact.'),(31,'Lightningrod','Draws Electric moves.'),
