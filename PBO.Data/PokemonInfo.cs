@@ -169,13 +169,10 @@ namespace PBO.Data
 			result.Ability = pokemon.GetTrait(trait);
 			result.Nature = (PokemonNature)reader.ReadInt32();
 			result.Item = (Item)reader.ReadInt32();
+			// Fills exactly Moves.Length strings, four from the constructor.
+			for (var i = 0; i < result.Moves.Length; i++)
 			{
-				// Fills exactly Moves.Length strings, four from the constructor.
-				for (var i = 0; i < result.Moves.Length; i++)
-				{
-					var o = reader.ReadString();
-					result.Moves[i] = DALMoveData.GetMoveIdByOldName(o);
-				}
+				result.Moves[i] = DALMoveData.GetMoveIdByOldName(reader.ReadString());
 			}
 			return result;
 		}

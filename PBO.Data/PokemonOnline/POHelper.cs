@@ -72,18 +72,11 @@ namespace PBO.Data.PokemonOnline
         {
             // Failures reach the caller, so a file that was not written is not taken as saved.
             // FileMode.Create truncates an existing file before serializing.
-            try
+            using (FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write))
             {
-                using (FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write))
-                {
-                    XmlSerializer xml = new XmlSerializer(typeof(Team));
-                    xml.Serialize(stream, team);
-                    stream.Close();
-                }
-            }
-            catch
-            {
-                throw;
+                XmlSerializer xml = new XmlSerializer(typeof(Team));
+                xml.Serialize(stream, team);
+                stream.Close();
             }
         }
         /// <summary>
@@ -257,13 +250,11 @@ namespace PBO.Data.PokemonOnline
             }
             sb.AppendLine();
             //招式
-            string move;
             foreach (int m in pm.Moves)
             {
                 // Zero marks an unused move slot.
                 if (m == 0) continue;
-                move = GameService.GetMove(m).Name;
-                sb.Append("- " + move);
+                sb.Append("- " + GameService.GetMove(m).Name);
                 // For this move id, one character is appended, chosen by the hidden-power type
                 // from the IVs. The type value minus 2 must fall within the 16-character string,
                 // or Substring throws.
@@ -285,8 +276,7 @@ namespace PBO.Data.PokemonOnline
             foreach (PokemonCustomInfo pm in team.Pokemons)
             {
                 if (pm.IsEmpty) continue;
-                string pmstr = ToString(pm);
-                sb.AppendLine(pmstr);
+                sb.AppendLine(ToString(pm));
             }
             // Trimmed so the text has no trailing blank line after the last member's block.
             return sb.ToString().Trim('\r', '\n');

@@ -115,7 +115,6 @@ namespace PBO.Data.Util
 		public static List<PokemonData> GetEggGroup(EggGroup eggGroup, List<EggGroup> exceptList)
 		{
 			return GameService.GetAllPokemons()
-				.Cast<PokemonData>()
 				.Where(
 					pm => ((pm.EggGroup1 == eggGroup && !exceptList.Contains(pm.EggGroup2)) || (pm.EggGroup2 == eggGroup && !exceptList.Contains(pm.EggGroup1)))
 					&& pm.GenderRestriction != PokemonGenderRestriction.FemaleOnly && pm.GenderRestriction != PokemonGenderRestriction.NoGender)
@@ -130,7 +129,7 @@ namespace PBO.Data.Util
 			{
 				return eids.Where(i => i != except.Number).Select(i => GameService.GetPokemon(i)).ToList();
 			}
-			IEnumerable<PokemonData> list = from pm in GameService.GetAllPokemons().Cast<PokemonData>()
+			IEnumerable<PokemonData> list = from pm in GameService.GetAllPokemons()
 											where pm.Id != except.Id && (pm.EggGroup1 == eggGroup || pm.EggGroup2 == eggGroup) 
 											&& pm.GenderRestriction != PokemonGenderRestriction.FemaleOnly && pm.GenderRestriction != PokemonGenderRestriction.NoGender
 											select pm;
@@ -193,8 +192,7 @@ namespace PBO.Data.Util
 			{
 				if (!CanInheritMoves(pm, exceptList, nm))
 				{
-					var strs = nm.Select(i => GameService.GetMove(i).Name);
-					return strs.ToArray();
+					return nm.Select(i => GameService.GetMove(i).Name).ToArray();
 				}
 			}
 			for (int i = 0; i < moves.Length - 1; i++)
@@ -394,11 +392,7 @@ namespace PBO.Data.Util
 			// An empty Info puts no limit on the pair. Otherwise both values must be equal
 			// integers, and Convert throws if they are not numeric.
 			if (string.IsNullOrEmpty(n1.Info) || string.IsNullOrEmpty(n2.Info)) return true;
-			int a1 = 0;
-			int a2 = 0;
-			a1 = Convert.ToInt32(n1.Info);
-			a2 = Convert.ToInt32(n2.Info);
-			return a1 == a2;
+			return Convert.ToInt32(n1.Info) == Convert.ToInt32(n2.Info);
 		}
 
 		public static string CheckTrait(int pid, Trait ability, params int[] moves)

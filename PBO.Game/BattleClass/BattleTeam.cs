@@ -150,9 +150,8 @@ namespace PBO.Game.BattleClass
             // and the indexer throws.
             int i1 = Pokemons.IndexOf(p1);
             int i2 = Pokemons.IndexOf(p2);
-            Pokemon pTemp = p1;
             Pokemons[i1] = p2;
-            Pokemons[i2] = pTemp;
+            Pokemons[i2] = p1;
         }
     }
 }

@@ -164,9 +164,7 @@ namespace PBO.Game.BattleLog
             // Formatting is skipped when there are no arguments or no '{', so such templates are
             // returned verbatim.
             if ((items == null || items.Length == 0) || !result.Contains('{')) return result;
-            var datas = ParserText(items).ToArray();
-            result = string.Format(result, datas);
-            return result;
+            return string.Format(result, ParserText(items).ToArray());
         }
 
         public static string BuildLog(int id, params object[] items)
@@ -175,8 +173,7 @@ namespace PBO.Game.BattleLog
             // Unlike the key overload, this formats whenever arguments are given, and extra
             // arguments are ignored.
             if ((items == null || items.Length == 0)) return result;
-            result = string.Format(result, ParserText(items).ToArray());
-            return result;
+            return string.Format(result, ParserText(items).ToArray());
         }
     }
 }

@@ -20,9 +20,7 @@ namespace PBO.Data.SQLite.DAL
             var sql = string.Format(
                 @"select Name,Type,Category,LearnBy from V_Dex_LearnMove where pmid={0}", pmId);
 
-            var ret = DbHelperSQLite.ExecuteDataTable(sql);
-
-            return ret;
+            return DbHelperSQLite.ExecuteDataTable(sql);
         }
 
 
@@ -34,9 +32,7 @@ namespace PBO.Data.SQLite.DAL
             var sql = string.Format(
                 @"select Name,Type,Category,LearnBy from V_Dex_LearnMove where pmid={0}", pmId);
 
-            var ret = DbHelperSQLite.ExecuteDataTable(sql);
-
-            return ret;
+            return DbHelperSQLite.ExecuteDataTable(sql);
         }
 
         /// <summary>

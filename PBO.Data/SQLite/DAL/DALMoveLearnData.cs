@@ -68,8 +68,7 @@ namespace PBO.Data.SQLite.DAL
 
         public MoveLearnData GetMove(int pid, int moveId) 
         {
-            var data = GetMoves(pid, moveId);
-            return data.FirstOrDefault();
+            return GetMoves(pid, moveId).FirstOrDefault();
         }
 
         public List<MoveLearnData> GetMoves(int pid, params int[] moves) 
