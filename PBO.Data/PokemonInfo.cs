@@ -694,7 +694,7 @@ namespace PBO.Data
 		{
 			// The inverse of GetTrait: it returns 2 only when the species has a second trait and
 			// it matches. Anything else, including a trait this species lacks, gives 1.
-			return Trait2 != 0 && trait == Trait2 ? (byte)2 : (byte)1;
+			return Trait2 != Trait.None && trait == Trait2 ? (byte)2 : (byte)1;
 		}
 	}
 
