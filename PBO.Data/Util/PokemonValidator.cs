@@ -397,8 +397,8 @@ namespace PBO.Data.Util
 
 		public static string CheckTrait(int pid, Trait ability, params int[] moves)
 		{
-			var pmm = SQLiteHelper.MoveLearnData.GetWithoutTrait(pid, ability, moves);
-			return pmm == null ? string.Empty : GameService.GetMove(pmm.MoveId).Name;
+			var learn = SQLiteHelper.MoveLearnData.GetWithoutTrait(pid, ability, moves);
+			return learn == null ? string.Empty : GameService.GetMove(learn.MoveId).Name;
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace PBO.Game.BattleLog
         public void AppendMsg(string key, params object[] items)
         {
             string text = string.Empty;
-            bool flag = false;
+            bool failed = false;
             // The colour lookup sits outside the try, so its failures reach the caller.
             int argb = Data.SQLite.SQLiteHelper.GetMsgArgb(key);
             Color color = Color.FromArgb(argb);
@@ -60,10 +60,10 @@ namespace PBO.Game.BattleLog
             try
             { 
                 text = LogHelper.BuildLog(key, items); 
-                flag = string.IsNullOrEmpty(text); 
+                failed = string.IsNullOrEmpty(text); 
             }
-            catch { flag = true; }
-            if (flag)
+            catch { failed = true; }
+            if (failed)
             {
                 color = Color.Red;
                 text = string.Format("error key : {0}", key);

@@ -17,7 +17,7 @@ namespace PBO.Data.SQLite.DAL
         public static int[] GetMetronomeMoveIds(params int[] moveids) 
         {
             // Move ids in this list are never returned as Metronome candidates.
-            int[] CONNOT_CALL = new int[] { 68,102,118,119,144,165,166,168,173,182,194,197,203,
+            int[] CANNOT_CALL = new int[] { 68,102,118,119,144,165,166,168,173,182,194,197,203,
                 214,243,264,266,267,270,271,274,289,343,364,382,383,415,448,469,476,495,501,511,516 };
 
             var sql = @"select moveid from Pbo_Move";
@@ -28,7 +28,7 @@ namespace PBO.Data.SQLite.DAL
                         .Select(dr => Convert.ToInt32(dr[0]));
 
             // Also drops every id passed in, so the caller's own moves are excluded.
-            return allmoveIds.Where(id => !CONNOT_CALL.Contains(id) && !moveids.Contains(id)).ToArray();
+            return allmoveIds.Where(id => !CANNOT_CALL.Contains(id) && !moveids.Contains(id)).ToArray();
         }
 
         public static int GetMoveIdByOldName(string name) 

@@ -127,11 +127,11 @@ namespace PBO.Data.SQLite.DAL
 
             if (exceptGroups != null && exceptGroups.Length > 0)
             {
-                var merner = string.Join(",", exceptGroups.Distinct().Select(i => i.ToString()).ToArray());
+                var exceptIds = string.Join(",", exceptGroups.Distinct().Select(i => i.ToString()).ToArray());
                 // Both egg-group columns are checked so that a species in any excluded group is
                 // removed.
-                sb.AppendFormat("and p.egggroup1 not in ({0}) ", merner);
-                sb.AppendFormat("and p.egggroup2 not in ({0}) ", merner);
+                sb.AppendFormat("and p.egggroup1 not in ({0}) ", exceptIds);
+                sb.AppendFormat("and p.egggroup2 not in ({0}) ", exceptIds);
             }
 
 
