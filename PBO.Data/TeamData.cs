@@ -210,7 +210,7 @@ namespace PBO.Data
             List<PokemonCustomInfo> t = new List<PokemonCustomInfo>();
             // Where keeps the filled slots in their original order, so [A, empty, B, empty, C, D]
             // becomes [A, B, C, D, empty, empty].
-            t.AddRange(Pokemons.Where(p => !(p.Identity == 0)));
+            t.AddRange(Pokemons.Where(p => p.Identity != 0));
             int size = this.Pokemons.Length - t.Count;
             for (int i = 0; i < size; ++i)
             {
